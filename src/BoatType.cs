@@ -1,0 +1,7 @@
+public enum BoatType
+{
+	wood,
+	inflatable,
+	surfboard,
+	jetski
+}
