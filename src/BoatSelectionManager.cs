@@ -22,7 +22,7 @@ public class BoatSelectionManager : MonoBehaviour
 	public Transform boatSelectBtn;
 	public Text boatCost;
 	public Text unlock;
-	int lastBoatIndex;
+	int lastBoatIndex = -1;
 	BoatStatus boatStatusFromRaycast;
 
 	private void Awake ()

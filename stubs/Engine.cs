@@ -328,6 +328,7 @@ namespace UnityEngine
 		static string sceneToLoad;
 		static AsyncOperation loading;
 		static int frameCount;
+		static double clock;
 
 		public static IEnumerable<GameObject> Objects { get { return objects; } }
 
@@ -349,6 +350,7 @@ namespace UnityEngine
 			endOfFrame.Clear ();
 			sceneToLoad = scene = null;
 			Time.time = Time.deltaTime = 0f;
+			clock = 0.0;
 			Time.timeScale = 1f;
 			Input.touches = new Touch[0];
 			Input.back = false;
@@ -391,7 +393,8 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.deltaTime = frameTime * Time.timeScale;
-			Time.time += Time.deltaTime;
+			clock += Time.deltaTime;
+			Time.time = (float)clock;
 			Input.NextFrame ();
 			Wake ();
 			foreach (var b in Live ().Where (b => !b.started)) {
@@ -402,7 +405,7 @@ namespace UnityEngine
 				b.Send ("Update");
 			}
 			foreach (var r in routines.ToArray ()) {
-				if (!r.owner.gameObject.destroyed && r.frame < frameCount && Time.time >= r.at) {
+				if (!r.owner.gameObject.destroyed && r.frame < frameCount && Time.time + 0.0001f >= r.at) {
 					routines.Remove (r);
 					Step (r);
 				}
