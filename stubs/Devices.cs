@@ -59,19 +59,9 @@ namespace UnityEngine
 			values [name] = value;
 		}
 
-		public Texture2D GetTexture (string name)
-		{
-			return values.TryGetValue (name, out object value) ? (Texture2D)value : null;
-		}
-
 		public Color GetColor (string name)
 		{
 			return values.TryGetValue (name, out object value) ? (Color)value : default(Color);
-		}
-
-		public float GetFloat (string name)
-		{
-			return values.TryGetValue (name, out object value) ? (float)value : 0f;
 		}
 	}
 

@@ -338,7 +338,7 @@ namespace UnityEngine
 			return objects.ToArray ().Where (o => o.activeInHierarchy).SelectMany (o => o.components.OfType<T> ());
 		}
 
-		public static void Print (string line)
+		internal static void Print (string line)
 		{
 			Console.WriteLine (line);
 		}
