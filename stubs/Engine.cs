@@ -427,17 +427,21 @@ namespace UnityEngine
 			Input.back = false;
 		}
 
+		static MonoBehaviour[] Behaviours ()
+		{
+			return objects.SelectMany (o => o.components.OfType<MonoBehaviour> ()).ToArray ();
+		}
+
 		static IEnumerable<MonoBehaviour> Live ()
 		{
-			return objects.ToArray ().SelectMany (o => o.components.OfType<MonoBehaviour> ())
-				.Where (b => b.woke && b.enabled && b.gameObject.activeInHierarchy);
+			return Behaviours ().Where (b => b.woke && b.enabled && b.gameObject.activeInHierarchy);
 		}
 
 		// Awake, then OnEnable, of the behaviours of active objects that have not woken yet; OnEnable
 		// again for a behaviour switched back on.
 		static void Wake ()
 		{
-			var all = objects.ToArray ().SelectMany (o => o.components.OfType<MonoBehaviour> ()).ToArray ();
+			var all = Behaviours ();
 			foreach (var b in all.Where (b => !b.woke && b.gameObject.activeInHierarchy)) {
 				b.woke = true;
 				b.Send ("Awake");
@@ -482,11 +486,10 @@ namespace UnityEngine
 					}
 					now.Add ((a, b));
 					if (!touching.Contains ((a, b))) {
-						foreach (var m in a.gameObject.components.OfType<MonoBehaviour> ().ToArray ()) {
-							m.Send ("OnTriggerEnter", b);
-						}
-						foreach (var m in b.gameObject.components.OfType<MonoBehaviour> ().ToArray ()) {
-							m.Send ("OnTriggerEnter", a);
+						foreach (var (self, other) in new[] { (a, b), (b, a) }) {
+							foreach (var m in self.gameObject.components.OfType<MonoBehaviour> ().ToArray ()) {
+								m.Send ("OnTriggerEnter", other);
+							}
 						}
 					}
 				}
