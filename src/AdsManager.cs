@@ -96,7 +96,7 @@ public class AdsManager : MonoBehaviour
 
 	/// <summary>
 	/// Adds exactly 3 stars, one every 0.3 s after a 0.8 s delay, then closes the reward panel 3 s
-	/// later. The total is only shown here, not written to PlayerPrefs.
+	/// later. Each star is saved as it is added.
 	/// </summary>
 	IEnumerator IncreaseStarsTotal ()
 	{
@@ -105,6 +105,7 @@ public class AdsManager : MonoBehaviour
 		while (counter > 0) {
 			counter--;
 			Session.coins++;
+			PlayerPrefs.SetInt ("coins", Session.coins);
 			totalStars.text = "" + Session.coins;
 			yield return new WaitForSeconds (0.3f);
 		}

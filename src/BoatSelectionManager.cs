@@ -213,23 +213,25 @@ public class BoatSelectionManager : MonoBehaviour
 		// The unlock is saved under "boat" plus the index, the key VerifyPrefs reads on the next
 		// load.
 		PlayerPrefs.SetInt ("boat" + boatStatusFromRaycast.boatIndex, 1);
+		PlayerPrefs.SetInt ("coins", Session.coins - boatStatusFromRaycast.coins);
 		StartCoroutine (Unlock ());
 	}
 
 	IEnumerator Unlock ()
 	{
 		SoundManager.instance.Play (2);
+		// No swiping during the countdown, so the ray keeps the boat being unlocked.
+		canSwipe = false;
 		unlock.transform.parent.gameObject.SetActive (false);
-		// Counts the shown total down to the cost, one step every 0.02 s, only for display; the
-		// real subtraction happens once afterward.
+		// Counts the shown total down to the cost, one step every 0.02 s, only for display.
 		for (int i = Session.coins; i > boatStatusFromRaycast.coins; i--) {			
 			yield return new WaitForSeconds (0.02f);
 			boatCost.text = i + "/" + boatStatusFromRaycast.coins;
 		}
-		// Subtracted and saved after the animation, so leaving during it keeps the boat unlocked
-		// but the stars unspent.
+		// The stars were saved with the unlock; the session total drops after the animation.
 		Session.coins -= boatStatusFromRaycast.coins;
 		PlayerPrefs.SetInt ("coins", Session.coins);
+		canSwipe = true;
 		boatInfo.gameObject.SetActive (false);
 		unlock.transform.parent.gameObject.SetActive (true);
 		unlock.transform.parent.GetComponent<Button> ().onClick.RemoveAllListeners ();

@@ -315,6 +315,7 @@ public class Controller : MonoBehaviour
 			interstitial.OnAdClosed += MainMenuAct;
 		} else {
 			loading.gameObject.SetActive (true);
+			interstitial.Destroy ();
 			SceneManager.LoadScene ("StartScreen");
 		}
 	}
@@ -333,6 +334,7 @@ public class Controller : MonoBehaviour
 			interstitial.OnAdClosed += RestartAct;
 		} else {
 			loading.gameObject.SetActive (true);
+			interstitial.Destroy ();
 			SceneManager.LoadScene ("Main");
 		}	
 	}

@@ -86,6 +86,14 @@ public class StartScreenTests
 	}
 
 	[Fact]
+	public void SwipingDuringTheUnlockCountdownSpendsTheUnlockedBoatsCost ()
+	{
+		Session.coins = 30;
+		Play.Run ("tap BOATS", "wait 1", "swipe -250", "tap UNLOCK", "swipe -250");
+		Assert.Equal (new[] { 25, 25 }, new[] { Session.coins, PlayerPrefs.GetInt ("coins") });
+	}
+
+	[Fact]
 	public void RateUsBoatOpensTheStore ()
 	{
 		Assert.Contains ("[OK]", Play.Run ("tap BOATS", "wait 1", "swipe -1000"));
@@ -101,7 +109,7 @@ public class StartScreenTests
 		Assert.Contains ("stars: 2", Play.Run ("wait 1.2"));
 		Assert.Contains ("stars: 3", Play.Run ("wait 1"));
 		Assert.Contains ("boat: Lucky Boat\nvideo ready\n[OK]", Play.Run ("wait 3"));
-		Assert.Equal (3, Session.coins);
+		Assert.Equal (new[] { 3, 3 }, new[] { Session.coins, PlayerPrefs.GetInt ("coins") });
 	}
 
 	[Fact]
