@@ -20,9 +20,9 @@ public class BoatStatus : MonoBehaviour
 		}
 	}
 
-	public void SetName (int language)
+	public void SetName (int wordIndex)
 	{
-		name = Session.GetWord (language);
+		name = Session.GetWord (wordIndex);
 	}
 
 	/// <summary>

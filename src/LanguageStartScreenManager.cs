@@ -22,8 +22,8 @@ public class LanguageStartScreenManager : MonoBehaviour
 
 		for (int i = 0; i < languageContent.childCount; i++) {
 			// Each language row's third child is its check mark.
-			Transform n = languageContent.GetChild (i).GetChild (2);
-			languageCheckList.Add (n);
+			Transform checkMark = languageContent.GetChild (i).GetChild (2);
+			languageCheckList.Add (checkMark);
 		}
 
 		int lang = PlayerPrefs.GetInt ("language");
