@@ -55,8 +55,8 @@ public class BoatSelectionManager : MonoBehaviour
 				boat.GetChild (0).GetChild (1).GetComponent<Renderer> ().material.SetFloat ("_Distance", 200f);
 			}
 
-			// pos has already been advanced, so this holds the next slot; line 295 subtracts one
-			// interval to land on boat n. E.g. interval 10, n 2 gives 30, then 20.
+			// pos has already been advanced, so this holds the next slot; the line after the loop
+			// subtracts one interval to land on boat n. E.g. interval 10, n 2 gives 30, then 20.
 			if (n == i) {
 				camXposition = pos;
 			}
