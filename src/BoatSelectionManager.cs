@@ -152,7 +152,7 @@ public class BoatSelectionManager : MonoBehaviour
 				return;
 			}
 
-			boatName.text = "" + boatStatus.GetName ();
+			boatName.text = boatStatus.GetName ();
 			lastBoatIndex = boatStatus.boatIndex;
 			// Listeners are cleared first so only one action fires for the boat now shown.
 			unlock.transform.parent.GetComponent<Button> ().onClick.RemoveAllListeners ();

@@ -124,8 +124,7 @@ public class Controller : MonoBehaviour
 
 	void Start ()
 	{
-		string adUnitId = string.Empty;
-		adUnitId = "YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID";
+		string adUnitId = "YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID";
 		interstitial = new InterstitialAd (adUnitId);
 		AdRequest request = new AdRequest.Builder ().Build ();
 		interstitial.LoadAd (request);
